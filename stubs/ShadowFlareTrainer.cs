@@ -1,0 +1,2 @@
+// Stand-in for the ShadowFlareTrainer package: the scripts import its namespace and call nothing in it.
+namespace ShadowFlareTrainer { }
