@@ -9,16 +9,17 @@ public class Tutorial : MonoBehaviour {
 	public static int Tutorialcount;
 
 	/// <summary>
-	/// Runs only on level 1. Obj and the counts of 2 are set even when deactivated, so every level
-	/// start resets both stocks to 2.
+	/// Runs only on level 1. Obj is set even when deactivated; only level 1 sets both stocks to 2,
+	/// so other levels keep what was bought.
 	/// </summary>
 	void Awake(){
 		if(UIcontrol.Levelselected != 1){
 			this.gameObject.SetActive(false);
+		}else{
+			PlayerPrefs.SetInt(Upgradepage.Totalavailablemissiles,2);
+			PlayerPrefs.SetInt(Upgradepage.Totalavailableairstrikes,2);
 		}
 		Obj = this;
-		PlayerPrefs.SetInt(Upgradepage.Totalavailablemissiles,2);
-		PlayerPrefs.SetInt(Upgradepage.Totalavailableairstrikes,2);
 	}
 	// Use this for initialization
 	void Start () {

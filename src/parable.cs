@@ -45,9 +45,9 @@ public class parable : MonoBehaviour {
         float distance = Vector3.Distance(transform.position, Path[pointcount]);
         if (distance < 0.5f)
         {
-            // pointcount stops at Path.Length - 1, so the check for Path.Length never passes and
-            // the flight does not end or reset here.
-            if(pointcount < Path.Length -1 )
+            // Reaching the last point takes pointcount to Path.Length, which ends the flight and
+            // resets the craft.
+            if(pointcount < Path.Length )
              pointcount++;
 
             if(pointcount == Path.Length)
