@@ -161,7 +161,7 @@ public static class Scenes
         var box = Add<BoxCollider>(ground);
         (box.size, box.center) = (new Vector3(20000, 10, 20000), new Vector3(0, -5, 0));
         NavMesh.areas.Clear();
-        NavMesh.areas.Add(new Bounds(new Vector3(0, 0, 2400), new Vector3(400, 0, 400)));
+        NavMesh.areas.Add(new Bounds(new Vector3(0, 0, 2400), new Vector3(100, 0, 100)));
 
         var tutorialobj = Make("Tutorial");
         Add<CreatePlayer>(Make("CreatePlayer", null, 0, 350, 0));
@@ -229,6 +229,7 @@ public static class Scenes
         Add<BoxCollider>(root).size = new Vector3(40, 20, 60);
         Sound(root);
         var craft = Add<Aircraftcontroller>(root);
+        craft.Targetobjscanradiusvalue = 300;
         craft.Chopperobj = Make("Choppermodel", root);
         Add<Renderer>(craft.Chopperobj);
         craft.AItargetobj = Make("Aimpoint", root);
@@ -369,7 +370,7 @@ public static class Scenes
         int health = 100 * level;
         Turret(Target("Bunker", AIdamage.AItype.Canons, null, 0, 0, 900, health), AIattackscript.Weaponobjettype.Bullet);
         Turret(Target("Depot", AIdamage.AItype.Properties, null, 60, 0, 1400, health), AIattackscript.Weaponobjettype.Missile);
-        var chopper = Target("Enemychopper", AIdamage.AItype.Chopper, null, -60, 150, 1900, health);
+        var chopper = Target("Enemychopper", AIdamage.AItype.Chopper, null, 0, 60, 1150, health);
         Add<Rigidbody>(chopper.gameObject).useGravity = false;
         var ai = Add<AIchopper>(chopper.gameObject);
         ai.Chopperobj = chopper.Allrenderers[0].gameObject;
