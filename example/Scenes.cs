@@ -219,7 +219,7 @@ public static class Scenes
         tutorial.Allcontrolimgs = buttons;
         string[] hints = { "PRESS FORWARD TO FLY", "PRESS REVERSE TO SLOW DOWN", "HOLD FIRE FOR BULLETS", "HOLD FIRE FOR EXPLOSIVES",
             "FIRE TWO MISSILES", "AIM AND CALL THE AIRSTRIKE", "ALL CONTROLS ARE READY" };
-        tutorial.Alltutoralobjs = hints.Select((h, i) => Txt("Hint" + i, canvas, h).gameObject).ToArray();
+        tutorial.Alltutoralobjs = hints.Select((h, i) => Txt("Hint" + i, tutorialobj, h).gameObject).ToArray();
     }
 
     static GameObject Aircraft()

@@ -262,7 +262,7 @@ namespace UnityEngine
             objects.Clear(); components.Clear(); invokes.Clear(); coroutines.Clear(); loads.Clear(); doomed.Clear();
             PlayerPrefs.DeleteAll(); Input.down.Clear(); Input.axes.Clear();
             Input.acceleration = Vector3.zero; Input.touches = new Touch[0];
-            Time.timeScale = 1f; nextScene = null; now = 0; fixedTime = 0;
+            Time.timeScale = 1f; AudioListener.volume = 1f; nextScene = null; now = 0; fixedTime = 0;
             Physics.Reset(); resources.Clear();
         }
 
