@@ -328,7 +328,7 @@ public static class Scenes
             flight.two = Make("Strikeend" + (i + 1), g, 800, 600, side);
             flight.speed = 800;
             flight.Targetobj = target;
-            flight.Missilepoints = new[] { Make("Missilepoint", craft, 0, -5, 10) };
+            flight.Missilepoints = new[] { Make("Missilepoint", craft, -15, -5, 10), Make("Missilepoint", craft, 0, -5, 10), Make("Missilepoint", craft, 15, -5, 10) };
             crafts.Add(craft);
         }
         strike.Aircrafts = crafts.ToArray();

@@ -254,7 +254,7 @@ namespace UnityEngine
         /// Loads a scene made by the given builder at once, as SceneManager.LoadScene does at the end of a frame.
         public static void Load(string name) { SceneManager.LoadScene(name); LoadPending(); }
 
-        /// Clears everything, kept objects and saved values included (for a fresh start).
+        /// Clears everything, kept objects and saved values included, and seeds Random, for a fresh start that replays alike.
         public static void Reset()
         {
             foreach (var g in objects) g.destroyed = true;
@@ -263,7 +263,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll(); Input.down.Clear(); Input.axes.Clear();
             Input.acceleration = Vector3.zero; Input.touches = new Touch[0];
             Time.timeScale = 1f; AudioListener.volume = 1f; nextScene = null; now = 0; fixedTime = 0;
-            Physics.Reset(); resources.Clear();
+            Physics.Reset(); resources.Clear(); Random.Seed(1);
         }
 
         /// Runs the game for the given seconds at 60 frames a second.

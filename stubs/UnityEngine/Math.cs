@@ -281,7 +281,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random rng = new System.Random();
+        private static System.Random rng = new System.Random();
+        internal static void Seed(int seed) => rng = new System.Random(seed);
 
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 
