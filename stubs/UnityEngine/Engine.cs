@@ -135,15 +135,17 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal bool done;
         internal double resumeAt;
+        internal long frame;
         internal object wait;
 
-        internal bool Ready => wait is AsyncOperation op ? op.isDone : Engine.now >= resumeAt;
+        internal bool Ready => wait is AsyncOperation op ? op.isDone : Engine.frame > frame && Engine.now >= resumeAt;
         internal void Step()
         {
             try { done = !routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); done = true; }
             if (done) return;
             wait = routine.Current;
+            frame = Engine.frame;
             resumeAt = Engine.now + (wait is WaitForSeconds w ? w.seconds : 0);
         }
     }
@@ -239,6 +241,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         internal static double now;
+        internal static long frame;
         internal static string nextScene;
         static bool building;
         static float fixedTime;
@@ -272,6 +275,7 @@ namespace UnityEngine
         public static void Frame(float dt)
         {
             float scaled = dt * Time.timeScale;
+            frame++;
             Starts();
             for (fixedTime += scaled; fixedTime >= 0.02f - 1e-5f; fixedTime -= 0.02f)
             {
