@@ -110,7 +110,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform => collider?.transform;
     }
@@ -119,7 +118,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Transform transform => collider.transform;
-        public GameObject gameObject => collider.gameObject;
     }
 
     public static class Physics
@@ -150,7 +148,7 @@ namespace UnityEngine
                 if (!c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Hit(origin, direction, out float d) && d <= best)
                 {
                     best = d;
-                    hitInfo = new RaycastHit { point = origin + direction * d, distance = d, collider = c };
+                    hitInfo = new RaycastHit { point = origin + direction * d, collider = c };
                 }
             return hitInfo.collider != null;
         }

@@ -53,8 +53,8 @@ namespace UnityEngine
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
 
-        public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 d = Quaternion.Inverse(rotation) * (point - position), s = lossyScale;
             return new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
