@@ -85,9 +85,8 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t.parent)
                 foreach (var b in t.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
-                    MethodInfo m = b.GetType().GetMethods(Engine.Flags).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (hasValue ? 1 : 0)
-                        && (!hasValue || x.GetParameters()[0].ParameterType.IsInstanceOfType(value)));
-                    if (m != null) Engine.Invoke(b, m, hasValue ? new[] { value } : null);
+                    MethodInfo m = Engine.Method(b.GetType(), method, hasValue ? 1 : 0);
+                    if (m != null && (!hasValue || m.GetParameters()[0].ParameterType.IsInstanceOfType(value))) Engine.Invoke(b, m, hasValue ? new[] { value } : null);
                 }
         }
     }
@@ -300,6 +299,7 @@ namespace UnityEngine
                 if ((op.progress = Math.Min(0.9f, op.progress + dt)) >= 0.9f) { nextScene = op.scene; op.isDone = true; loads.Remove(op); }
             foreach (var o in doomed.ToList()) Kill(o);
             doomed.Clear();
+            Sweep();
             LoadPending();
         }
 
@@ -309,8 +309,7 @@ namespace UnityEngine
             string name = nextScene;
             nextScene = null;
             foreach (var g in Roots().Where(g => !g.persistent)) Kill(g);
-            invokes.RemoveAll(p => p.owner.destroyed);
-            coroutines.RemoveAll(c => c.owner.destroyed);
+            Sweep();
             building = true;
             try { scenes[name](); } finally { building = false; }
             foreach (var g in Roots()) Refresh(g);
@@ -324,9 +323,15 @@ namespace UnityEngine
                 g.transform.parent?.children.Remove(g.transform);
             }
             else if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
+        }
+
+        /// Drops what Kill marked destroyed, once after a batch of kills.
+        static void Sweep()
+        {
             objects.RemoveAll(x => x.destroyed);
             components.RemoveAll(x => x.destroyed);
             coroutines.RemoveAll(x => x.owner.destroyed);
+            invokes.RemoveAll(p => p.owner.destroyed);
         }
 
         internal static IEnumerable<T> Live<T>() => components.Where(c => !c.destroyed).OfType<T>().ToList();
@@ -371,7 +376,7 @@ namespace UnityEngine
             if (m != null) Invoke(b, m, args.Length == 0 ? null : args);
         }
 
-        static MethodInfo Method(Type t, string name, int count = 0)
+        internal static MethodInfo Method(Type t, string name, int count = 0)
         {
             if (!messages.TryGetValue((t, name + count), out MethodInfo m))
                 messages[(t, name + count)] = m = t.GetMethods(Flags).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == count);
