@@ -537,6 +537,7 @@ public class UIcontrol : MonoBehaviour {
 
     public void GotoHome()
     {
+        Hidepausepage();
         Loadingset.SetActive(true);
         SceneManager.LoadScene("Menu");
     }

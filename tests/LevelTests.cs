@@ -303,10 +303,12 @@ public class LevelTests
         Game.Call("UIcontrol", "Hidepausepage");
         Game.Wait(0.5f);
         Assert.NotEqual(p, craft.transform.position);
+        Game.Call("UIcontrol", "Showpausepage");
         Game.Call("UIcontrol", "GotoHome");
         Game.Wait(1.5f);
         Assert.True(Missionselectionpage.Obj.gameObject.activeSelf);
         Assert.False(Menupage.Obj.gameObject.activeSelf);
+        Assert.Equal(new[] { true, true, false }, Missionselectionpage.Obj.Totalunlocks.Select(u => u.activeSelf).ToArray());
     }
 
     [Fact]
