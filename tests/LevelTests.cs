@@ -308,7 +308,7 @@ public class LevelTests
         Game.Wait(1.5f);
         Assert.True(Missionselectionpage.Obj.gameObject.activeSelf);
         Assert.False(Menupage.Obj.gameObject.activeSelf);
-        Assert.Equal(new[] { true, true, false }, Missionselectionpage.Obj.Totalunlocks.Select(u => u.activeSelf).ToArray());
+        Assert.Equal(new[] { true, true, false }, Missionselectionpage.Obj.Totalunlocks.ConvertAll(o => o.activeSelf));
     }
 
     [Fact]
