@@ -132,8 +132,9 @@ public class AIdamage : MonoBehaviour {
 			}
 			if(_AIattackscriptref.Count>0){
 				// Attached turrets are destroyed as well. Applyfulldamage deals at least their
-				// full starting health, and each one cascades to its own list.
-				for(int i=0;i<_AIattackscriptref.Count;i++){
+				// full starting health, and each one cascades to its own list. The loop runs from the
+				// end, since a locked turret removes itself from this list as it dies.
+				for(int i=_AIattackscriptref.Count-1;i>=0;i--){
 					_AIattackscriptref[i].Dontchecknow=true;
 					if(_AIattackscriptref[i]._Thisdamageref){
 						_AIattackscriptref[i]._Thisdamageref.Applyfulldamage();

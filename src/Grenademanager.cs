@@ -66,6 +66,8 @@ public class GrenadeManager : MonoBehaviour {
             Target = hit.point;
         }
 
+        // A new throw takes over the grenade, so the flight in progress stops first.
+        StopAllCoroutines();
         StartCoroutine(SimulateProjectile());
     }
 

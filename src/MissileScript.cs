@@ -31,6 +31,8 @@ public class Missilescript : MonoBehaviour {
 
     void OnDisable()
     {
+        // A pooled missile may fly again before this flight's timeout is due.
+        CancelInvoke("Checkfordisable");
         Thisrigidbody.angularVelocity = Thisrigidbody.velocity = Vector3.zero;
     }
 

@@ -44,7 +44,8 @@ public class MissileStrikescript : MonoBehaviour {
 
     void OnDisable()
     {
-        // Clears motion so a pooled missile starts at rest when reused.
+        // Clears motion and the pending timeout so a pooled missile starts at rest when reused.
+        CancelInvoke("Checkfordisable");
         Thisrigidbody.angularVelocity = Thisrigidbody.velocity = Vector3.zero;
     }
 

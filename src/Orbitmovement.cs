@@ -34,9 +34,9 @@ public class Orbitmovement : MonoBehaviour {
         Vector3 zfact = transform.forward * Mathf.Sin(_angle);
         Vector3 xfact = transform.right * Mathf.Sin(_angle1);
 
-        // Uses this object's own up and forward axes. Angle 0 puts the camera Radius units below
-        // the target.
-        Targetpos = _centre + (yfact + zfact)*  Radius * -1.0f;
+        // Uses this object's own up, forward and right axes. Angles of 0 put the camera Radius
+        // units below the target.
+        Targetpos = _centre + (yfact + zfact + xfact)*  Radius * -1.0f;
         transform.position = Targetpos;
         Vector3 relativePos = Targetobj.transform.position - Cameraobj.transform.position;
         relativePos.Normalize();

@@ -32,8 +32,8 @@ public class Projectile : MonoBehaviour {
 		var nextZ = startPos.z; 
 		var newZ = targetPos.z;
 		var diffZ = newZ - nextZ;
-		// Progress along the arc is measured on z. x moves separately at the same speed and may
-		// arrive at a different time.
+		// Progress along the arc is measured on z, or on x for a shot along the x axis. x moves
+		// separately at the same speed and may arrive at a different time.
 		var z = Mathf.MoveTowards (transform.position.z, newZ, speed * Time.deltaTime);
 
 		// X Position Exists
@@ -41,11 +41,12 @@ public class Projectile : MonoBehaviour {
 		var newX = targetPos.x;
 		var x = Mathf.MoveTowards (transform.position.x, newX, speed * Time.deltaTime);
 
-		// If start and target z are equal, diffZ is zero and these divisions produce NaN.
-		var baseY = Mathf.Lerp(startPos.y, targetPos.y, (z - nextZ) / diffZ);
+		var along = z;
+		if (diffZ == 0) { along = x; nextZ = baseX; newZ = newX; diffZ = newX - baseX; }
+		var baseY = Mathf.Lerp(startPos.y, targetPos.y, (along - nextZ) / diffZ);
 		// This parabola is zero at both ends and equals arcHeight halfway. For d = 10, 5 × -5
 		// divided by -25 gives 1 × arcHeight.
-		var arc = arcHeight * (z - nextZ) * (z - newZ) / (-0.25f * diffZ * diffZ);
+		var arc = arcHeight * (along - nextZ) * (along - newZ) / (-0.25f * diffZ * diffZ);
 		var nextY = baseY + arc;
 
 		// Move object

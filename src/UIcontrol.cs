@@ -159,6 +159,7 @@ public class UIcontrol : MonoBehaviour {
                 // Reset before Showlevelfail so a later resume page starts a fresh 5 second count.
                 Resumetimer = 5f;
                 Resumepageopened = false;
+                Resumepage.SetActive(false);
                 Showlevelfail();
             }
         }
@@ -526,6 +527,7 @@ public class UIcontrol : MonoBehaviour {
   
     public void Showresumepage()
     {
+        Resumetimer = 5f;
         Resumepageopened = true;
         Resumepage.SetActive(true);
     }

@@ -117,6 +117,10 @@ public class LevelTests
         Game.Wait(2);
         Assert.True(Game.Enemy("Bunkerturret").IsDamaged);
         Assert.True(bunker.Healthvalue <= 100);
+        Game.Wait(7.9f);
+        Game.Call("UIcontrol", "ShootMissilesnow");
+        Game.Wait(0.3f);
+        Assert.Contains(Engine.Components().OfType<Missilescript>(), m => m.gameObject.activeSelf);
     }
 
     [Fact]
@@ -152,6 +156,10 @@ public class LevelTests
         Assert.True(Game.Enemy("Bunker").Healthvalue < 200, Game.Enemy("Bunker").Healthvalue.ToString());
         Game.Wait(1);
         Assert.False(Airstrike.Obj.gameObject.activeSelf);
+        Game.Wait(4.7f);
+        Game.Call("UIcontrol", "AttackAitstrikenow");
+        Game.Wait(2.1f);
+        Assert.Contains(Engine.Components().OfType<MissileStrikescript>(), m => m.gameObject.activeSelf);
     }
 
     [Fact]
@@ -208,6 +216,11 @@ public class LevelTests
         Game.Start();
         Game.Level(2);
         var bunker = Game.Enemy("Bunker");
+        var second = (GameObject)Object.Instantiate(Game.Enemy("Bunkerturret").gameObject, new Vector3(20, 40, 900), Quaternion.identity);
+        second.transform.parent = bunker.transform;
+        bunker._AIattackscriptref.Add(second.GetComponent<AIattackscript>());
+        Game.Lock();
+        Game.Call("UIcontrol", "ForwardReleased");
         bunker.CheckDamage(50);
         Assert.Equal(0.75f, bunker.Healthbar.transform.localScale.x, 3);
         bunker.CheckDamage(150);
@@ -215,7 +228,7 @@ public class LevelTests
         Assert.Equal(15, bunker.gameObject.layer);
         Assert.Equal(bunker.Damagedmaterial, bunker.Allrenderers[0].material);
         Assert.True(bunker.Explosionobj.activeSelf && bunker.Explosionobj.GetComponent<AudioSource>().isPlaying);
-        Assert.True(Game.Enemy("Bunkerturret").IsDamaged);
+        Assert.True(Game.Enemy("Bunkerturret").IsDamaged && second.GetComponent<AIdamage>().IsDamaged);
         Assert.Equal(1, UIcontrol.Obj.NoofcanonsDestroyed);
         Assert.False(UIcontrol.Obj.Prelevelcompleteset.activeSelf);
         foreach (var d in Engine.Components().OfType<AIdamage>().Where(d => !d.IsDamaged).ToList()) d.Applyfulldamage();
@@ -261,6 +274,9 @@ public class LevelTests
         Game.Call("UIcontrol", "WatchvideoRewardbuttonclicked");
         Assert.Equal(1000, Game.Saved(Upgradepage.Totalcash));
         Assert.Equal("1000", UIcontrol.Obj.Cashearnedtext.text);
+        craft.CheckDamage(100);
+        Game.Wait(0.5f);
+        Assert.Equal(0.9f, UIcontrol.Obj.Resumecountdownimg.fillAmount, 1);
     }
 
     [Fact]
@@ -271,6 +287,7 @@ public class LevelTests
         craft.CheckDamage(100);
         Game.Wait(5.1f);
         Assert.True(UIcontrol.Obj.Levelcompleteset.activeSelf);
+        Assert.False(UIcontrol.Obj.Resumepage.activeSelf);
         Assert.Contains("Statusbutton \"RETRY\"", Game.Screen);
         Assert.Contains("Reward \"0\"", Game.Screen);
         Assert.Equal(UIcontrol.Obj.Othersoundclips[2], UIcontrol.Obj.Ambiencesource.clip);

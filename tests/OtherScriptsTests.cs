@@ -69,6 +69,11 @@ public class OtherScriptsTests
         Near(new Vector3(0, 10 - 8 * Mathf.Cos(1.5f), -8 * Mathf.Sin(1.5f)), orbit.transform.position);
         Assert.Equal(8, Vector3.Distance(orbit.transform.position, target.transform.position), 0.01);
         Aims(orbit.Cameraobj, target.transform.position);
+        Input.axes["Horizontal"] = 1;
+        Engine.Run(0.2f);
+        Input.axes["Horizontal"] = 0;
+        Engine.Run(0.2f);
+        Assert.Equal(-8 * Mathf.Sin(1.5f), orbit.transform.position.x, 0.05);
     }
 
     [Fact]
@@ -95,17 +100,22 @@ public class OtherScriptsTests
     [Fact]
     public void ProjectileArcsToTargetPos()
     {
-        Projectile shell = null;
+        Projectile shell = null, alongx = null;
         Scene(() =>
         {
             shell = Make("Shell").AddComponent<Projectile>();
             shell.targetPos = new Vector3(10, 2, 20);
             shell.arcHeight = 5;
+            alongx = Make("Alongx", 0, 0, 5).AddComponent<Projectile>();
+            alongx.targetPos = new Vector3(20, 2, 5);
+            alongx.arcHeight = 5;
         });
         Engine.Run(1);
         Near(new Vector3(10, 1 + 5, 10), shell.transform.position, 0.05f);
+        Near(new Vector3(10, 1 + 5, 5), alongx.transform.position, 0.05f);
         Engine.Run(1.5f);
         Near(new Vector3(10, 2, 20), shell.transform.position);
+        Near(new Vector3(20, 2, 5), alongx.transform.position);
     }
 
     [Fact]
@@ -125,6 +135,8 @@ public class OtherScriptsTests
             thrower.CloneGrenadeObj = grenade = Make("Grenade", 0, 2, 0);
             grenade.transform.parent = thrower.transform;
         });
+        Engine.Run(1);
+        Engine.Press(KeyCode.F);
         Engine.Run(3);
         Near(new Vector3(0, 0, 10), thrower.Target);
         Assert.Null(grenade.transform.parent);
