@@ -103,6 +103,8 @@ public class AIchopper : MonoBehaviour {
 		// After 6 s all animators are switched off.
 		_Thisanim.enabled=true;
 		if(GetComponent<Rigidbody>()){
+			// Forces on a kinematic body are ignored, and AIdamage frees it only after this.
+			GetComponent<Rigidbody>().isKinematic=false;
 			GetComponent<Rigidbody>().AddForce(Vector3.down*100f);
 		}
 		Invoke("Disableanim",6f);

@@ -71,7 +71,7 @@ public class Agentmovescript : MonoBehaviour {
 	}
 	public void Stopcoroutinenow()
 	{
-		StopCoroutine (LateUpdateMe ());
+		StopAllCoroutines ();
 		Destroy (_Agent);
 	}
 }

@@ -23,6 +23,8 @@ public class Bulletscript : MonoBehaviour {
 		Thisrigidbody.angularVelocity = Thisrigidbody.velocity = Vector3.zero;
 		// Aiming is deferred to the next Invoke tick, letting the spawner set position first.
 		Invoke ("CheckNow", .001f);
+		// Start has not run yet on a pooled bullet's first activation.
+		_Thisaudiosource.clip = Bulletclips [UIcontrol.Bulletindexvalue];
 		_Thisaudiosource.Play ();
 	}
 
@@ -70,12 +72,12 @@ public class Bulletscript : MonoBehaviour {
 	
 
 	void FixedUpdate () {
-		// 10 units per step with a 5-unit look-ahead ray, so a thin collider can be crossed
-		// between checks.
+		// 10 units per step with a 10-unit look-ahead ray, so no collider is crossed between
+		// checks.
 		transform.position += transform.forward * 10;
 
 
-		if (Physics.Raycast (transform.position, transform.forward, out hit, 5, _layer)) {
+		if (Physics.Raycast (transform.position, transform.forward, out hit, 10, _layer)) {
 			if (hit.transform.tag =="Border")
 			{
 				

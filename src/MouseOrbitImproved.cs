@@ -117,9 +117,9 @@ public class MouseOrbitImproved : MonoBehaviour
             }
             // For Movement - Done
 
-            if (isRotatenow)
+            if (isRotatenow && i == Input.touches.Length - 1)
             {
-                // Rotatenow adds every touch's delta and runs once per touch in this loop.
+                // Rotatenow adds every touch's delta, so it runs once a step, on the last touch.
                 Rotatenow();
             }
 
