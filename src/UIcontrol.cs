@@ -158,8 +158,7 @@ public class UIcontrol : MonoBehaviour {
             {
                 // Reset before Showlevelfail so a later resume page starts a fresh 5 second count.
                 Resumetimer = 5f;
-                Resumepageopened = false;
-                Resumepage.SetActive(false);
+                Hideresumepage();
                 Showlevelfail();
             }
         }
