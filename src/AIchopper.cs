@@ -79,7 +79,6 @@ public class AIchopper : MonoBehaviour {
 		return Targetpos;
 	}
 	Vector3 GetPlayerPos(){
-		Vector3 temppos=Playerobj.transform.position;
 		// Offsets add to the current target rather than recentring on spawn, so repeated calls can
 		// carry it far away.
 		Targetpos.x+=Random.Range(-200,200);

@@ -109,8 +109,8 @@ public class Camfollow : MonoBehaviour {
 		// Angle stays in 1..2 radians; the aircraft reads this value, with 1.5 as neutral pitch.
 		_angle=Mathf.Clamp(_angle,1f,2f);
 		
-		Vector3 tMin = base.transform.up * Mathf.Cos(_angle);
-		Vector3 tLeft = base.transform.forward * Mathf.Sin(_angle);
+		Vector3 tMin = transform.up * Mathf.Cos(_angle);
+		Vector3 tLeft = transform.forward * Mathf.Sin(_angle);
 		
 		// Camera sits Radius units from the target along up·cos + forward·sin, mirrored; a
 		// negative Radius flips the side.

@@ -9,7 +9,7 @@ public class CreatePlayer : MonoBehaviour {
 	void Awake () {
 		// Index 0 loads the prefab "Aircraft_1" from a Resources folder. The spawn uses this
 		// object's position with no rotation.
-		GameObject ShipobjectInstance = (GameObject)Instantiate(Resources.Load("Aircraft_" + (Upgradepage.Chopperindexvalue + 1)), transform.position, Quaternion.identity);
+		Instantiate(Resources.Load("Aircraft_" + (Upgradepage.Chopperindexvalue + 1)), transform.position, Quaternion.identity);
 
 	}
 	

@@ -148,9 +148,6 @@ public class Dummyscript : MonoBehaviour {
 
         Camobj.transform.LookAt(Targetobj.transform);
 
-        Vector3 vel = transform.position;
-        vel.x = Mathf.Clamp(vel.x, 6.0f, 12.0f);
-
      }
 
     void OnDrawGizmos()

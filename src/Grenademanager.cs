@@ -55,8 +55,6 @@ public class GrenadeManager : MonoBehaviour {
         CloneGrenadeObj.transform.rotation = Quaternion.identity;
         myTransform = CloneGrenadeObj.transform;
         RaycastHit hit;
-        hit = new RaycastHit();
-        Ray ray = new Ray(Camera.main.transform.position, Camera.main.transform.forward * 1000f);
 
         Debug.DrawRay(Camera.main.transform.position, Camera.main.transform.forward * 100.00f, Color.red);
         // Target is only updated on a hit within 100 units. On a miss, the previous Target is

@@ -104,9 +104,7 @@ public class Menupage : MonoBehaviour {
 	/// </summary>
 	public void BganimStatus(bool status,Color colorvalue){
 		Obj.Bganim.enabled=status;
-		Color color=Obj.Bganim.GetComponent<Image>().color;
-		color=colorvalue;
-		Obj.Bganim.GetComponent<Image>().color=color;
+		Obj.Bganim.GetComponent<Image>().color=colorvalue;
 	}
 	public static void Playbuttonsound(){
 		Obj.Butttonsound.Play();

@@ -99,7 +99,7 @@ public class Missilescript : MonoBehaviour {
     {
         Collider[] hitColliders;
         // Damageradius sets the blast sphere, 50 units by default.
-        hitColliders = Physics.OverlapSphere(transform.position, (float)Damageradius);
+        hitColliders = Physics.OverlapSphere(transform.position, Damageradius);
         foreach (var hitCollider in hitColliders)
         {
             hitCollider.SendMessageUpwards("CheckDamage", damagevalue, SendMessageOptions.DontRequireReceiver);

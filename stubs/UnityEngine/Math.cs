@@ -351,8 +351,5 @@ namespace UnityEngine
         public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
     }
 
-    public struct Ray
-    {
-        public Ray(Vector3 origin, Vector3 direction) { }
-    }
+    public struct Ray { }
 }
