@@ -32,7 +32,7 @@ public class AIdamage : MonoBehaviour {
 	[HideInInspector]
 	public GameObject Mapcamerobj;
 	public GameObject Explosionobj;
-	Vector3 playerpos;
+	Vector3 mapcameraoffset;
 	Vector3 newpos;
 	Vector3 currentpos;
 	Vector3 mapcamerapos;
@@ -212,8 +212,8 @@ public class AIdamage : MonoBehaviour {
 		currentpos.y=0;
 		// The offset includes the camera's height. It is clamped to 9 units and then flattened, so
 		// distant objects' icons stay pinned at the clamp edge.
-		playerpos=Mapcamerobj.transform.position-currentpos;
-		newpos=Vector3.ClampMagnitude(playerpos,9f);
+		mapcameraoffset=Mapcamerobj.transform.position-currentpos;
+		newpos=Vector3.ClampMagnitude(mapcameraoffset,9f);
 		mappos=Mapcamerobj.transform.position-newpos;
 		mappos.y=0;
 		Iconobj.transform.position=mappos;

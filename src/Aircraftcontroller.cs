@@ -100,7 +100,7 @@ public class Aircraftcontroller : MonoBehaviour {
 	/// <summary>
 	/// Called from FixedUpdate, so Time.deltaTime here is the fixed timestep.
 	/// </summary>
-	void Update1()
+	void Flynow()
 	{
 		Vector3 accel = Input.acceleration;
 		// Yaw accumulates from sideways tilt, so holding a tilt keeps turning.
@@ -172,7 +172,7 @@ public class Aircraftcontroller : MonoBehaviour {
 		{
 			return;
 		}
-		Update1 ();
+		Flynow ();
 		CheckProjectiletarget ();
 	}
 	public void CheckDamage(float Damage)

@@ -121,8 +121,8 @@ public class Bulletscript : MonoBehaviour {
 		// aircraft if near.
 		Collider[] hitColliders = Physics.OverlapSphere(transform.position, 20);
 		
-		foreach (Collider hit in hitColliders) { 
-			hit.SendMessageUpwards ("CheckDamage", damagevalue,SendMessageOptions.DontRequireReceiver);
+		foreach (Collider hitCollider in hitColliders) { 
+			hitCollider.SendMessageUpwards ("CheckDamage", damagevalue,SendMessageOptions.DontRequireReceiver);
 			
 		}
 	

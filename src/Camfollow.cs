@@ -49,9 +49,9 @@ public class Camfollow : MonoBehaviour {
 		}
 		Followobj = _Aircraftcontrollerref.Followobj;
 		Lookobj = _Aircraftcontrollerref.Lookobj;
-		Start1 ();
+		Assigncamtarget ();
 	}
-	void Update1 () {
+	void Follownow () {
 		Followpos = Followobj.transform.localPosition;
 		// Follow speed scales with aircraft speed, with a floor of 5 so the camera never stalls.
 		speed = _Aircraftcontrollerref.assignspeed/20;
@@ -81,14 +81,14 @@ public class Camfollow : MonoBehaviour {
 		Targetcamrot.y = Currentrot.y;
 		Maincamerarot = Maincameraobj.transform.localEulerAngles;
 		Targetcamrot.x = Maincamerarot.x;
-		Update1 ();
+		Follownow ();
 
 	}
 	public void Shakecamera()
 	{
 		Camanim.SetTrigger ("Shakenow");
 	}
-	void Start1(){
+	void Assigncamtarget(){
 
 		Targetobj = _Aircraftcontrollerref.Targetobjectforcam;
 
@@ -109,16 +109,16 @@ public class Camfollow : MonoBehaviour {
 		// Angle stays in 1..2 radians; the aircraft reads this value, with 1.5 as neutral pitch.
 		_angle=Mathf.Clamp(_angle,1f,2f);
 		
-		Vector3 tMin = transform.up * Mathf.Cos(_angle);
-		Vector3 tLeft = transform.forward * Mathf.Sin(_angle);
+		Vector3 yfact = transform.up * Mathf.Cos(_angle);
+		Vector3 zfact = transform.forward * Mathf.Sin(_angle);
 		
 		// Camera sits Radius units from the target along up·cos + forward·sin, mirrored; a
 		// negative Radius flips the side.
-		Targetpos = _centre + (tMin+tLeft) * Radius *-1; 
+		Targetpos = _centre + (yfact+zfact) * Radius *-1; 
 		Maincameraobj.transform.position = Targetpos;
-		Vector3 cantTargetPos = Targetobj.transform.position - Maincameraobj.transform.position;
-		cantTargetPos.Normalize();
-		Maincameraobj.transform.rotation = Quaternion.Lerp(Maincameraobj.transform.rotation, Quaternion.LookRotation(cantTargetPos, Vector3.up), 50 * Time.deltaTime);
+		Vector3 relativePos = Targetobj.transform.position - Maincameraobj.transform.position;
+		relativePos.Normalize();
+		Maincameraobj.transform.rotation = Quaternion.Lerp(Maincameraobj.transform.rotation, Quaternion.LookRotation(relativePos, Vector3.up), 50 * Time.deltaTime);
 	}
 
 

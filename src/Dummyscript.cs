@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Only Start and Update are Unity message names, so the numbered variants run only if called
+/// Only Start and Update are Unity message names, so the other variants run only if called
 /// explicitly.
 /// </summary>
 public class Dummyscript : MonoBehaviour {
@@ -42,13 +42,13 @@ public class Dummyscript : MonoBehaviour {
     public Camera Camobj;
     private float Verticalvalue;
 
-    void Start1()
+    void Setraylayer()
     {
         // The mask is inverted, so the ray hits every layer except the bit set here.
         _layer = 0x100;
         _layer = ~_layer;
     }
-    void Update1()
+    void Placecubeonray()
     {
         currentpos = Playerobj.transform.position;
 
@@ -70,8 +70,7 @@ public class Dummyscript : MonoBehaviour {
 
     }
 
-    // Update is called once per frame
-    void Update2() {
+    void Circlewitharrows() {
 
         if (Input.GetKeyDown(KeyCode.LeftArrow))
         {
@@ -101,17 +100,17 @@ public class Dummyscript : MonoBehaviour {
         transform.position = new Vector3(z, y, x);
     }
 
-    void Update3()
+    void Movewithaxes()
     {
         
 
-        Vector3 v3 = new Vector3(
+        Vector3 axisInput = new Vector3(
        0,
             Input.GetAxis("Horizontal"),
             Input.GetAxis("Vertical")
         );
-        Vector3 lal = transform.position + v3;
-        Vector3 offset = lal - centerPt;
+        Vector3 movedPos = transform.position + axisInput;
+        Vector3 offset = movedPos - centerPt;
 
         // Scrolling changes distance by 5 per unit of wheel input, kept within 10 to 15.
         distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5, 10, 15);

@@ -104,14 +104,14 @@ public class GrenadeManager : MonoBehaviour {
 
 
         // Calculate the velocity needed to throw the object to the target at specified angle.
-        float projectile_Velocity = DistNew / (Mathf.Sin(2 * firingAngle * Mathf.Deg2Rad) / gravity);
+        float projectile_VelocitySquared = DistNew / (Mathf.Sin(2 * firingAngle * Mathf.Deg2Rad) / gravity);
 
         // Extract the X  Y componenent of the velocity
-        float Vx = Mathf.Sqrt(projectile_Velocity) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
-        // projectile_Velocity holds speed squared, d·g / sin 2θ. With d = 20, θ = 45 and g = 9.8,
+        float Vx = Mathf.Sqrt(projectile_VelocitySquared) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
+        // projectile_VelocitySquared is d·g / sin 2θ. With d = 20, θ = 45 and g = 9.8,
         // speed is 14, Vx and Vy are about 9.9 each, and the flight lasts about 2 s. At 0 or 90
         // degrees, sin 2θ is zero.
-        float Vy = Mathf.Sqrt(projectile_Velocity) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
+        float Vy = Mathf.Sqrt(projectile_VelocitySquared) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
 
         // Calculate flight time.
         float flightDuration = DistNew / Vx;

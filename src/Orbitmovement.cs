@@ -10,7 +10,7 @@ public class Orbitmovement : MonoBehaviour {
     public Vector3 Targetpos;
     public Transform Cameraobj;
     float Verticalvalue;
-    float _angle1;
+    float _horizontalangle;
     Vector3 accel;
     // Use this for initialization
     void Start () {
@@ -28,11 +28,11 @@ public class Orbitmovement : MonoBehaviour {
         // The axis inputs advance the orbit angles at 1.5 × RotateSpeed radians per second at full
         // input.
         _angle += RotateSpeed * Time.deltaTime * Input.GetAxis("Vertical") * 1.5f;
-        _angle1 += RotateSpeed * Time.deltaTime * Input.GetAxis("Horizontal") * 1.5f;
+        _horizontalangle += RotateSpeed * Time.deltaTime * Input.GetAxis("Horizontal") * 1.5f;
 
         Vector3 yfact = transform.up * Mathf.Cos(_angle);
         Vector3 zfact = transform.forward * Mathf.Sin(_angle);
-        Vector3 xfact = transform.right * Mathf.Sin(_angle1);
+        Vector3 xfact = transform.right * Mathf.Sin(_horizontalangle);
 
         // Uses this object's own up, forward and right axes. Angles of 0 put the camera Radius
         // units below the target.

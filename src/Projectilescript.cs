@@ -139,20 +139,20 @@ public class Projectilescript : MonoBehaviour {
 	public Vector3[] parabolicMovement(Vector3 startingPos, Vector3 arrivingPos) {
 		int totalNumberOfAnimationFrames = (int)(ANIMATION_DURATION*FRAMES_PER_SECOND);
 		Vector3[] Path = new Vector3[totalNumberOfAnimationFrames];
-		Vector3 test_A = new Vector3(0,startingPos.y,startingPos.z); // starting position;
-		Vector3 test_B = new Vector3(0,arrivingPos.y,arrivingPos.z); // ending position;
+		Vector3 startingPosYZ = new Vector3(0,startingPos.y,startingPos.z);
+		Vector3 arrivingPosYZ = new Vector3(0,arrivingPos.y,arrivingPos.z);
 
 		Vector3 center;
 
 		Vector3 transitionPoint;
 
 		// Midpoint in y/z only, lifted by distance so the arc peaks above the straight line.
-		transitionPoint = ((test_B-test_A)/2);
+		transitionPoint = ((arrivingPosYZ-startingPosYZ)/2);
 
 
-		Vector3 Newvalue = new Vector3(0,distance,0);
-		transitionPoint= transitionPoint+Newvalue;
-		center = test_A + transitionPoint;
+		Vector3 distanceFromTrajectory = new Vector3(0,distance,0);
+		transitionPoint= transitionPoint+distanceFromTrajectory;
+		center = startingPosYZ + transitionPoint;
 
 		float startingPosZ = (startingPos.z );
 		float startingPosY = (startingPos.y );
@@ -199,9 +199,9 @@ public class Projectilescript : MonoBehaviour {
 
 	public void Applydamage(int damagevalue){
 		// Every collider within 20 units gets CheckDamage; objects without a receiver are ignored.
-		Collider[] colliders = Physics.OverlapSphere(transform.position, 20);
-		foreach (Collider t in colliders) {
-			t.SendMessageUpwards ("CheckDamage", damagevalue ,SendMessageOptions.DontRequireReceiver);
+		Collider[] hitColliders = Physics.OverlapSphere(transform.position, 20);
+		foreach (Collider hitCollider in hitColliders) {
+			hitCollider.SendMessageUpwards ("CheckDamage", damagevalue ,SendMessageOptions.DontRequireReceiver);
 		}
 
 	}

@@ -98,14 +98,14 @@ public class parable : MonoBehaviour {
         int totalFrames = (int)(ANIMATION_DURATION * FRAMES_PER_SECOND);
         Vector3[] path = new Vector3[totalFrames];
        
-        Vector3 startingPos_horizontal = new Vector3(0, startingPos.y, startingPos.z);
-        Vector3 arrivingPos_horizontal =  new Vector3(0, arrivingPos.y, arrivingPos.z);
+        Vector3 startingPosYZ = new Vector3(0, startingPos.y, startingPos.z);
+        Vector3 arrivingPosYZ =  new Vector3(0, arrivingPos.y, arrivingPos.z);
         Vector3 centreOfTrajectory = new Vector3();
         Vector3 distanceFromTrajectory = new Vector3(0, Heightvalue, 0);
         // The peak sits halfway along the line in y and z and is offset by Heightvalue, so -500
         // puts it 500 units below the midpoint.
-        centreOfTrajectory = (arrivingPos_horizontal - startingPos_horizontal) / 2 + distanceFromTrajectory;
-        Vector3 pA = startingPos_horizontal + centreOfTrajectory;
+        centreOfTrajectory = (arrivingPosYZ - startingPosYZ) / 2 + distanceFromTrajectory;
+        Vector3 peakPos = startingPosYZ + centreOfTrajectory;
 
         float x1 = startingPos.z;
         float y1 = startingPos.y;
@@ -113,17 +113,16 @@ public class parable : MonoBehaviour {
         float x2 = arrivingPos.z;
         float y2 = arrivingPos.y;
 
-        float x3 = pA.z;
-        float y3 = pA.y;
+        float x3 = peakPos.z;
+        float y3 = peakPos.y;
 
         // If start, end and peak share a z value, num is zero and A, B and C become infinite or
         // NaN.
         float num = (x1 - x2) * (x1 - x3) * (x2 - x3);
        
-        float incrementX = (arrivingPos.z - startingPos.z) / totalFrames;
-        // Despite its name, incrementY steps x. The height comes from the parabola in z, and x is
-        // interpolated linearly.
-        float incrementY = (arrivingPos.x - startingPos.x) / totalFrames;
+        float incrementZ = (arrivingPos.z - startingPos.z) / totalFrames;
+        // The height comes from the parabola in z, and x is interpolated linearly.
+        float incrementX = (arrivingPos.x - startingPos.x) / totalFrames;
             
         float A = ((x3 * (y2 - y1)) + (x2 * (y1 - y3)) + (x1 * (y3 - y2))) / (num);
         float B = (float)((System.Math.Pow(x3, 2) * (y1 - y2)) + (System.Math.Pow(x2, 2) * (y3 - y1)) +
@@ -132,16 +131,16 @@ public class parable : MonoBehaviour {
         float C = ((x2 * x3 * (x2 - x3) * y1) + (x3 * x1 * (x3 - x1) * y2) + (x1 * x2 * (x1 - x2) * y3)) / (num);
 
         float theZ = startingPos.z; 
-        float theXforY = startingPos.x;
+        float theX = startingPos.x;
         for (int i = 0; i < totalFrames; ++i)
         {
-            theZ += incrementX;
-            theXforY += incrementY;
+            theZ += incrementZ;
+            theX += incrementX;
             
             // The first point is already one step past the start, and the last point lands on
             // arrivingPos.
             float theY = A * (theZ*theZ) + B*theZ + C;   // Y = A(Z ^ 2) + BZ + C
-            path[i] = new Vector3(theXforY, theY, theZ);
+            path[i] = new Vector3(theX, theY, theZ);
         }
         return path;
     }
