@@ -32,9 +32,6 @@ public class GrenadeManager : MonoBehaviour {
     {
         CheckGrenadeDestination();
     }
-    // ***********************************
-    // Grenade Step-1
-    // ***********************************
 
     void Update()
     {
@@ -69,9 +66,6 @@ public class GrenadeManager : MonoBehaviour {
         StartCoroutine(SimulateProjectile());
     }
 
-    // ***********************************
-    // Grenade Step-2
-    // ***********************************
     // Coroutine function
     IEnumerator SimulateProjectile()
     {

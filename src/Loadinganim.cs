@@ -15,19 +15,11 @@ public class Loadinganim : MonoBehaviour {
 	public Image _ProgressBarSlider;
 	public Text _Loadingnumbertext;
 	
-	// ****************************
-	// Function - 1
-	// ****************************
-
 	void OnEnable()
 	{
 		_ProgressBarSlider.fillAmount = 0.0f;
 		StartCoroutine(ieRequestToLoadNextScene());
 	}
-
-	// ****************************
-	// Function - 2
-	// ****************************
 
 	void Update()
 	{
@@ -39,10 +31,6 @@ public class Loadinganim : MonoBehaviour {
 		_Loadingnumbertext.text = string.Empty + (int)(_ProgressBarSlider.fillAmount*100.0f);
 		}
 	}
-
-	// ****************************
-	// Function - 3 // Loading Screen - Logic
-	// ****************************
 
 	IEnumerator ieRequestToLoadNextScene()
 	{
