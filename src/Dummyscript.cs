@@ -33,7 +33,6 @@ public class Dummyscript : MonoBehaviour {
     float distance;
     Vector3 negDistance;
 
-    //New
     private Vector3 _centre;
     private float _angle;
     public Vector3 Targetpos;

@@ -115,7 +115,6 @@ public class MouseOrbitImproved : MonoBehaviour
                 // Movednow.
                 Moveoffset += 1.0f;
             }
-            // For Movement - Done
 
             if (isRotatenow && i == Input.touches.Length - 1)
             {

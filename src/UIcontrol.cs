@@ -339,7 +339,7 @@ public class UIcontrol : MonoBehaviour {
         Ambiencesource.Play();
 
         Totalpropertiesdestroyed.text = Noofpropertiesdestroyed.ToString();
-        TotalArmorsdestroyed.text = (Noofboatsdestroyed + NoofcanonsDestroyed + Noofchoppersdestroyed + Nooftankersdestroyed).ToString(); ;
+        TotalArmorsdestroyed.text = (Noofboatsdestroyed + NoofcanonsDestroyed + Noofchoppersdestroyed + Nooftankersdestroyed).ToString();
         TotalReward.text = LevelRewardvalues[Levelselected].ToString();
 
         // Read after Addcash so the screen shows the updated total.
